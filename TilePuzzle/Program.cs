@@ -20,6 +20,7 @@ public static class Program
     Application.version = "1.0";
     Application.bundleIdentifier = "com.rendafen.tilepuzzle";
     Application.quitting = false;
+    Player.frameCount = 0;
     var size = (args.Length > 0 ? args[0] : "1024x768").Split('x');
     Screen.width = int.Parse(size[0]);
     Screen.height = int.Parse(size[1]);
