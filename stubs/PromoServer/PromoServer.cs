@@ -17,13 +17,14 @@ public static class PromoServer
 
   public static HttpListener Start(int port, string latest)
   {
+    var newest = Version.Parse(latest);
     var listener = new HttpListener();
     listener.Prefixes.Add("http://127.0.0.1:" + port + "/hub/");
     listener.Start();
     new Thread(() =>
     {
       while (listener.IsListening)
-        try { Answer(listener.GetContext(), Version.Parse(latest)); }
+        try { Answer(listener.GetContext(), newest); }
         catch (HttpListenerException) { }
     }) { IsBackground = true }.Start();
     return listener;
