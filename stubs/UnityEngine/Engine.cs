@@ -61,13 +61,7 @@ namespace UnityEngine
     public void SendMessage(string methodName, object value)
     {
       bool received = false;
-      foreach (var component in components.ToArray())
-      {
-        var method = component.GetType().GetMethod(methodName, Player.Flags);
-        if (method == null) continue;
-        received = true;
-        Player.Call(component, methodName, value);
-      }
+      foreach (var component in components.ToArray()) received |= Player.Call(component, methodName, value);
       if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
     }
 
@@ -82,7 +76,7 @@ namespace UnityEngine
   /// <summary>The player loop that Unity runs; the host registers the scenes and drives the frames.</summary>
   public static class Player
   {
-    internal const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
     internal static readonly List<GameObject> objects = new List<GameObject>();
     internal static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
@@ -132,13 +126,14 @@ namespace UnityEngine
 
     public static MonoBehaviour[] Behaviours() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
 
-    /// <summary>Calls a script's method by name, public or not, as Unity does; an exception is logged.</summary>
-    public static void Call(Component component, string methodName, object value = null)
+    /// <summary>Calls a script's method by name, public or not, as Unity does; an exception is logged. False when it has none.</summary>
+    public static bool Call(Component component, string methodName, object value = null)
     {
       var method = component.GetType().GetMethod(methodName, Flags);
-      if (method == null || component.destroyed) return;
+      if (method == null || component.destroyed) return false;
       try { method.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { value }); }
       catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+      return true;
     }
 
     internal static void Step(MonoBehaviour owner, IEnumerator routine)
