@@ -32,15 +32,26 @@ public abstract class GameTest : IDisposable
     CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
   }
 
-  /// <summary>Starts the game against the promo server stand-in on a free port (none running: latest is null).</summary>
-  protected string StartGame(string latest = null)
+  /// <summary>Starts the game against the promo server stand-in on a free port (none running: latest is null);
+  /// a checkPage given answers the update check in place of update_check.php.</summary>
+  protected string StartGame(string latest = null, string checkPage = null)
   {
     var probe = new TcpListener(IPAddress.Loopback, 0);
     probe.Start();
     int port = ((IPEndPoint)probe.LocalEndpoint).Port;
     probe.Stop();
-    if (latest != null && server == null) server = PromoServer.Start(port, latest);
-    Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://promo.example=http://127.0.0.1:" + port);
+    if (latest != null)
+    {
+      server?.Stop();
+      server = PromoServer.Start(port, latest);
+    }
+    string from = "https://promo.example", to = "http://127.0.0.1:" + port;
+    if (checkPage != null)
+    {
+      from += "/hub/update_check.php";
+      to += "/hub/" + checkPage;
+    }
+    Environment.SetEnvironmentVariable("WWW_REDIRECT", from + "=" + to);
     output.GetStringBuilder().Clear();
     Program.Start();
     return Run("wait 0.3");

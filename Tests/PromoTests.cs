@@ -23,6 +23,7 @@ public class PromoTests : GameTest
   [Fact]
   public void NoUpdateOrNoServerGoesStraightToTheGame()
   {
+    var pageWithoutOk = StartGame("1.0", "index.php");
     var current = StartGame("1.0");
     var unreachable = StartGame();
 
@@ -30,6 +31,7 @@ public class PromoTests : GameTest
     Assert.Contains("LoadLevel: game", current);
     Assert.DoesNotContain("kein Update", unreachable);
     Assert.Contains("LoadLevel: game", unreachable);
+    Assert.Contains("LoadLevel: game", pageWithoutOk);
   }
 
   [Fact]

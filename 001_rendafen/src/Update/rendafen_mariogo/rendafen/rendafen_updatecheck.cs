@@ -199,6 +199,10 @@ if (start_scene != string.Empty)
 Application.LoadLevel(start_scene); 
 }
 }
+else if (Get_Data("ok=") != "1")
+{
+Weiter_Nach_Error();
+}
 
 
 }
