@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityScript.Lang;
-using Runtime = Boo.Lang.Runtime;
 
 [System.Serializable]
 public class GUIScript : MonoBehaviour
@@ -144,7 +142,7 @@ public class GUIScript : MonoBehaviour
 		utils.Get_Sound();
 		utils.Set_Language();
 		float num = (float)Screen.height / 1024f;
-		Debug.Log(Runtime.RuntimeServices.op_Addition("scf: ", num));
+		Debug.Log("scf: " + num);
 		ad_height = 110f * num;
 	}
 
@@ -264,25 +262,25 @@ public class GUIScript : MonoBehaviour
 
 	public virtual void Draw_SpielInfo()
 	{
-		string text = Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(utils.LANG("lang_time"), ": "), Get_Spielzeit());
-		string text2 = Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(utils.LANG("lang_score"), ": "), game_script.gesamt_punkte.ToString());
-		string text3 = Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(utils.LANG("lang_bonus"), ": "), game_script.bonus_punkte.ToString());
+		string text = utils.LANG("lang_time") + ": " + Get_Spielzeit();
+		string text2 = utils.LANG("lang_score") + ": " + game_script.gesamt_punkte.ToString();
+		string text3 = utils.LANG("lang_bonus") + ": " + game_script.bonus_punkte.ToString();
 		string text4 = " ";
 		GUI.skin.label.font = fntGame;
 		GUI.skin.label.fontSize = (int)(rectInfoLeiste.height * 0.5f);
 		GUI.DrawTexture(rectInfoLeiste, bmpInfoLeiste);
 		GUI.skin.label.alignment = TextAnchor.MiddleRight;
 		GUI.skin.label.normal.textColor = Color.black;
-		GUI.Label(new Rect(0f, 0f, Screen.width - 10, rectInfoLeiste.height), Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(text, text4), text3), text4), text2));
+		GUI.Label(new Rect(0f, 0f, Screen.width - 10, rectInfoLeiste.height), text + text4 + text3 + text4 + text2);
 	}
 
 	public virtual string Get_Spielzeit()
 	{
 		float num = spiel_zeit;
-		int num2 = UnityBuiltins.parseInt(num / 3600f);
-		int num3 = UnityBuiltins.parseInt(num % 3600f) / 60;
-		int num4 = UnityBuiltins.parseInt(num % 60f);
-		return Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(num2, ":"), num3.ToString("00")), ":"), num4.ToString("00"));
+		int num2 = (int)(num / 3600f);
+		int num3 = (int)(num % 3600f) / 60;
+		int num4 = (int)(num % 60f);
+		return num2 + ":" + num3.ToString("00") + ":" + num4.ToString("00");
 	}
 
 	public virtual void Init_Menu()
@@ -306,7 +304,7 @@ public class GUIScript : MonoBehaviour
 		{
 			breite_icons = 150f;
 		}
-		Debug.Log(Runtime.RuntimeServices.op_Addition("breite_icons: ", breite_icons));
+		Debug.Log("breite_icons: " + breite_icons);
 		for (int i = 0; i < max_icons; i++)
 		{
 			float r3 = default(float);
@@ -342,16 +340,16 @@ public class GUIScript : MonoBehaviour
 				text = "icon_frage";
 				break;
 			case 5:
-				text = Runtime.RuntimeServices.op_Addition("icon_exit_", utils.cur_lang);
+				text = "icon_exit_" + utils.cur_lang;
 				break;
 			case 6:
-				text = Runtime.RuntimeServices.op_Addition("icon_games_", utils.cur_lang);
+				text = "icon_games_" + utils.cur_lang;
 				break;
 			case 7:
-				text = Runtime.RuntimeServices.op_Addition("icon_quit_", utils.cur_lang);
+				text = "icon_quit_" + utils.cur_lang;
 				break;
 			}
-			bmpIcon[i] = (Texture2D)Resources.Load(Runtime.RuntimeServices.op_Addition("gfx/", text));
+			bmpIcon[i] = (Texture2D)Resources.Load("gfx/" + text);
 		}
 		((Component)this).gameObject.SendMessage("MSG_Create_Banner", (object)"unten");
 		((Component)this).gameObject.SendMessage("MSG_Show_Banner");
@@ -383,7 +381,7 @@ public class GUIScript : MonoBehaviour
 		{
 			return;
 		}
-		Debug.Log(Runtime.RuntimeServices.op_Addition("akt_icon: ", num));
+		Debug.Log("akt_icon: " + num);
 		switch (num)
 		{
 		case 0:
@@ -427,9 +425,9 @@ public class GUIScript : MonoBehaviour
 			width = (int)((float)Screen.height - 40f - ad_height);
 		}
 		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
-		scf = UnityBuiltins.parseFloat(width) / 1024f;
-		bmpMotiv = (Texture2D)Resources.Load(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition("motiv/", pthema[akt_thema]), "/"), akt_motiv));
-		bmpSterne = (Texture2D)Resources.Load(Runtime.RuntimeServices.op_Addition("gfx/stern_", akt_level));
+		scf = width / 1024f;
+		bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
+		bmpSterne = (Texture2D)Resources.Load("gfx/stern_" + akt_level);
 		Resources.UnloadUnusedAssets();
 		neu_modus = akt_modus;
 		menu_modus = 2;
@@ -444,10 +442,10 @@ public class GUIScript : MonoBehaviour
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		GUI.skin.label.font = fntGame;
 		GUI.skin.label.fontSize = (int)(40f * scf);
-		string text = Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(utils.LANG(Runtime.RuntimeServices.op_Addition("lang_", pthema[akt_thema])), " "), akt_motiv), " / "), thema_anzahl[akt_thema]);
+		string text = utils.LANG("lang_" + pthema[akt_thema]) + " " + akt_motiv + " / " + thema_anzahl[akt_thema];
 		GUI.Label(new Rect(x + 244f * scf, y + 20f * scf, 504f * scf, 80f * scf), text);
 		GUI.DrawTexture(new Rect(x + 244f * scf, y + 111f * scf, 504f * scf, 378f * scf), bmpMotiv);
-		string text2 = Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(presx[akt_res], " x "), presy[akt_res]);
+		string text2 = presx[akt_res] + " x " + presy[akt_res];
 		GUI.Label(new Rect(x + 265f * scf, y + 520f * scf, 490f * scf, 80f * scf), text2);
 		string text3 = null;
 		if (neu_modus == 1)
@@ -478,7 +476,7 @@ public class GUIScript : MonoBehaviour
 				akt_thema = length;
 			}
 			akt_motiv = 1;
-			bmpMotiv = (Texture2D)Resources.Load(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition("motiv/", pthema[akt_thema]), "/"), akt_motiv));
+			bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
 			Resources.UnloadUnusedAssets();
 		}
 		if (utils.MausRect(new Rect(x + 841f * scf, y + 28f * scf, 124f * scf, 124f * scf)))
@@ -493,7 +491,7 @@ public class GUIScript : MonoBehaviour
 				akt_thema = 0;
 			}
 			akt_motiv = 1;
-			bmpMotiv = (Texture2D)Resources.Load(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition("motiv/", pthema[akt_thema]), "/"), akt_motiv));
+			bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
 			Resources.UnloadUnusedAssets();
 		}
 		if (utils.MausRect(new Rect(x + 45f * scf, y + 227f * scf, 124f * scf, 124f * scf)))
@@ -507,7 +505,7 @@ public class GUIScript : MonoBehaviour
 			{
 				akt_motiv = num;
 			}
-			bmpMotiv = (Texture2D)Resources.Load(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition("motiv/", pthema[akt_thema]), "/"), akt_motiv));
+			bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
 			Resources.UnloadUnusedAssets();
 		}
 		if (utils.MausRect(new Rect(x + 841f * scf, y + 227f * scf, 124f * scf, 124f * scf)))
@@ -521,7 +519,7 @@ public class GUIScript : MonoBehaviour
 			{
 				akt_motiv = 1;
 			}
-			bmpMotiv = (Texture2D)Resources.Load(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition("motiv/", pthema[akt_thema]), "/"), akt_motiv));
+			bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
 			Resources.UnloadUnusedAssets();
 		}
 		int length3;
@@ -579,7 +577,7 @@ public class GUIScript : MonoBehaviour
 		akt_modus = neu_modus;
 		((Component)this).gameObject.SendMessage("MSG_Show_Interstitial");
 		yield return null;
-		game_script.Init_Puzzle(Runtime.RuntimeServices.op_Addition(Runtime.RuntimeServices.op_Addition(pthema[akt_thema], "/"), akt_motiv), presx[akt_res], presy[akt_res]);
+		game_script.Init_Puzzle(pthema[akt_thema] + "/" + akt_motiv, presx[akt_res], presy[akt_res]);
 		utils.Klang("neu");
 		spiel_zeit = 0f;
 	}
@@ -597,7 +595,7 @@ public class GUIScript : MonoBehaviour
 			width = (int)((float)Screen.height - 40f - ad_height);
 		}
 		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
-		scf = UnityBuiltins.parseFloat(width) / 1024f;
+		scf = width / 1024f;
 		menu_modus = 3;
 	}
 
@@ -662,7 +660,7 @@ public class GUIScript : MonoBehaviour
 			width = (int)((float)Screen.height - 40f - ad_height);
 		}
 		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
-		scf = UnityBuiltins.parseFloat(width) / 1024f;
+		scf = width / 1024f;
 		Get_Dateien();
 		menu_modus = 4;
 	}
@@ -697,13 +695,13 @@ public class GUIScript : MonoBehaviour
 		{
 			if (utils.MausRect(new Rect(x + 60f * scf, y + (137 + (i - 1) * 163) * scf, 238f * scf, 105f * scf)))
 			{
-				Debug.Log(Runtime.RuntimeServices.op_Addition("Speichern Slot: ", i));
+				Debug.Log("Speichern Slot: " + i);
 				game_script.Save_Puzzle(i);
 				Get_Dateien();
 			}
 			if (utils.MausRect(new Rect(x + 736f * scf, y + (137 + (i - 1) * 163) * scf, 238f * scf, 105f * scf)))
 			{
-				Debug.Log(Runtime.RuntimeServices.op_Addition("Load Slot: ", i));
+				Debug.Log("Load Slot: " + i);
 				StartCoroutine_Auto(game_script.Load_Puzzle(i));
 			}
 		}
@@ -717,7 +715,7 @@ public class GUIScript : MonoBehaviour
 	{
 		for (int i = 1; i <= 4; i++)
 		{
-			save_datei[i] = PlayerPrefs.GetString(Runtime.RuntimeServices.op_Addition("save_name_", i), utils.LANG("lang_empty"));
+			save_datei[i] = PlayerPrefs.GetString("save_name_" + i, utils.LANG("lang_empty"));
 		}
 	}
 
@@ -734,7 +732,7 @@ public class GUIScript : MonoBehaviour
 			width = (int)((float)Screen.height - 40f - ad_height);
 		}
 		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
-		scf = UnityBuiltins.parseFloat(width) / 1024f;
+		scf = width / 1024f;
 		menu_modus = 5;
 	}
 
