@@ -141,9 +141,9 @@ public class GUIScript : MonoBehaviour
 	{
 		utils.Get_Sound();
 		utils.Set_Language();
-		float num = (float)Screen.height / 1024f;
-		Debug.Log("scf: " + num);
-		ad_height = 110f * num;
+		float screen_scf = Screen.height / 1024f;
+		Debug.Log("scf: " + screen_scf);
+		ad_height = 110f * screen_scf;
 	}
 
 	public virtual void Start()
@@ -153,12 +153,12 @@ public class GUIScript : MonoBehaviour
 		bmpDunkel = (Texture2D)Resources.Load("gfx/abdunkeln");
 		bmpHaken = (Texture2D)Resources.Load("gfx/haken");
 		bmpKreis = (Texture2D)Resources.Load("gfx/kreis");
-		int num = Screen.height / 15;
-		rectMenuButton = new Rect(0f, 0f, num * 2, num);
+		int menu_breite = Screen.height / 15;
+		rectMenuButton = new Rect(0f, 0f, menu_breite * 2, menu_breite);
 		bmpMenuButton = (Texture2D)Resources.Load("gfx/icon_menu");
 		fntGame = (Font)Resources.Load("fonts/fntGame");
-		((Component)this).gameObject.SendMessage("MSG_Create_Banner", (object)"unten");
-		((Component)this).gameObject.SendMessage("MSG_Show_Banner");
+		gameObject.SendMessage("MSG_Create_Banner", "unten");
+		gameObject.SendMessage("MSG_Show_Banner");
 		Init_SpielInfo();
 	}
 
@@ -199,7 +199,7 @@ public class GUIScript : MonoBehaviour
 				Init_Menu();
 			}
 		}
-		if (!(Time.time <= spiel_zeit_timer) && game_script.spiel_laeuft)
+		if (Time.time > spiel_zeit_timer && game_script.spiel_laeuft)
 		{
 			spiel_zeit += 1f;
 			spiel_zeit_timer = Time.time + 1f;
@@ -255,51 +255,50 @@ public class GUIScript : MonoBehaviour
 
 	public virtual void Init_SpielInfo()
 	{
-		int num = Screen.height / 15;
-		rectInfoLeiste = new Rect(0f, 0f, Screen.width, num);
+		int menu_breite = Screen.height / 15;
+		rectInfoLeiste = new Rect(0f, 0f, Screen.width, menu_breite);
 		bmpInfoLeiste = (Texture2D)Resources.Load("gfx/info_leiste");
 	}
 
 	public virtual void Draw_SpielInfo()
 	{
-		string text = utils.LANG("lang_time") + ": " + Get_Spielzeit();
-		string text2 = utils.LANG("lang_score") + ": " + game_script.gesamt_punkte.ToString();
-		string text3 = utils.LANG("lang_bonus") + ": " + game_script.bonus_punkte.ToString();
-		string text4 = " ";
+		string zeit_text = utils.LANG("lang_time") + ": " + Get_Spielzeit();
+		string punkte_text = utils.LANG("lang_score") + ": " + game_script.gesamt_punkte.ToString();
+		string bonus_text = utils.LANG("lang_bonus") + ": " + game_script.bonus_punkte.ToString();
+		string trenner = " ";
 		GUI.skin.label.font = fntGame;
 		GUI.skin.label.fontSize = (int)(rectInfoLeiste.height * 0.5f);
 		GUI.DrawTexture(rectInfoLeiste, bmpInfoLeiste);
 		GUI.skin.label.alignment = TextAnchor.MiddleRight;
 		GUI.skin.label.normal.textColor = Color.black;
-		GUI.Label(new Rect(0f, 0f, Screen.width - 10, rectInfoLeiste.height), text + text4 + text3 + text4 + text2);
+		GUI.Label(new Rect(0f, 0f, Screen.width - 10, rectInfoLeiste.height), zeit_text + trenner + bonus_text + trenner + punkte_text);
 	}
 
 	public virtual string Get_Spielzeit()
 	{
-		float num = spiel_zeit;
-		int num2 = (int)(num / 3600f);
-		int num3 = (int)(num % 3600f) / 60;
-		int num4 = (int)(num % 60f);
-		return num2 + ":" + num3.ToString("00") + ":" + num4.ToString("00");
+		int stunden = (int)(spiel_zeit / 3600f);
+		int minuten = (int)(spiel_zeit % 3600f) / 60;
+		int sekunden = (int)(spiel_zeit % 60f);
+		return stunden + ":" + minuten.ToString("00") + ":" + sekunden.ToString("00");
 	}
 
 	public virtual void Init_Menu()
 	{
-		int r = default(int);
-		int r2 = default(int);
+		int rand = 0;
+		int platz = 0;
 		utils.Klang("menu");
 		if (orient == 0)
 		{
-			r = 20;
-			r2 = Screen.height - r * 2;
+			rand = 20;
+			platz = Screen.height - rand * 2;
 		}
 		if (orient == 1)
 		{
-			r = 10;
-			r2 = Screen.width - r * 2;
+			rand = 10;
+			platz = Screen.width - rand * 2;
 		}
-		int num = 5;
-		breite_icons = (r2 - (max_icons - 1) * num) / max_icons;
+		int abstand = 5;
+		breite_icons = (platz - (max_icons - 1) * abstand) / max_icons;
 		if (breite_icons > 150f)
 		{
 			breite_icons = 150f;
@@ -307,59 +306,58 @@ public class GUIScript : MonoBehaviour
 		Debug.Log("breite_icons: " + breite_icons);
 		for (int i = 0; i < max_icons; i++)
 		{
-			float r3 = default(float);
-			float r4 = default(float);
+			float icon_x = 0f;
+			float icon_y = 0f;
 			if (orient == 0)
 			{
-				r3 = Screen.width - r - breite_icons;
-				r4 = (float)r + (float)i * (breite_icons + (float)num);
+				icon_x = Screen.width - rand - breite_icons;
+				icon_y = rand + i * (breite_icons + abstand);
 			}
 			if (orient == 1)
 			{
-				r3 = (float)((Screen.width - max_icons * (breite_icons + (float)num) + num) / 2) + (float)i * (breite_icons + (float)num);
-				r4 = Screen.height - r - breite_icons - ad_height;
+				icon_x = (Screen.width - max_icons * (breite_icons + abstand) + abstand) / 2 + i * (breite_icons + abstand);
+				icon_y = Screen.height - rand - breite_icons - ad_height;
 			}
-			ref Rect reference = ref rectIcon[i];
-			reference = new Rect(r3, r4, breite_icons, breite_icons);
-			string text = default(string);
+			rectIcon[i] = new Rect(icon_x, icon_y, breite_icons, breite_icons);
+			string icon_name = null;
 			switch (i)
 			{
 			case 0:
-				text = "icon_neu";
+				icon_name = "icon_neu";
 				break;
 			case 1:
-				text = "icon_option";
+				icon_name = "icon_option";
 				break;
 			case 2:
-				text = "icon_save";
+				icon_name = "icon_save";
 				break;
 			case 3:
-				text = "icon_hs";
+				icon_name = "icon_hs";
 				break;
 			case 4:
-				text = "icon_frage";
+				icon_name = "icon_frage";
 				break;
 			case 5:
-				text = "icon_exit_" + utils.cur_lang;
+				icon_name = "icon_exit_" + utils.cur_lang;
 				break;
 			case 6:
-				text = "icon_games_" + utils.cur_lang;
+				icon_name = "icon_games_" + utils.cur_lang;
 				break;
 			case 7:
-				text = "icon_quit_" + utils.cur_lang;
+				icon_name = "icon_quit_" + utils.cur_lang;
 				break;
 			}
-			bmpIcon[i] = (Texture2D)Resources.Load("gfx/" + text);
+			bmpIcon[i] = (Texture2D)Resources.Load("gfx/" + icon_name);
 		}
-		((Component)this).gameObject.SendMessage("MSG_Create_Banner", (object)"unten");
-		((Component)this).gameObject.SendMessage("MSG_Show_Banner");
+		gameObject.SendMessage("MSG_Create_Banner", "unten");
+		gameObject.SendMessage("MSG_Show_Banner");
 		menu_modus = 1;
 	}
 
 	public virtual void Draw_Menu()
 	{
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), bmpDunkel);
-		GUI.DrawTexture(new Rect(0f, (float)Screen.height - breite_icons - 20f - ad_height, Screen.width, breite_icons + 20f), bmpDunkel);
+		GUI.DrawTexture(new Rect(0f, Screen.height - breite_icons - 20f - ad_height, Screen.width, breite_icons + 20f), bmpDunkel);
 
 		for (int i = 0; i < max_icons; i++)
 		{
@@ -369,20 +367,20 @@ public class GUIScript : MonoBehaviour
 
 	public virtual void Event_Menu()
 	{
-		int num = -1;
+		int akt_icon = -1;
 		for (int i = 0; i < max_icons; i++)
 		{
 			if (utils.MausRect(rectIcon[i]))
 			{
-				num = i;
+				akt_icon = i;
 			}
 		}
-		if (num < 0)
+		if (akt_icon < 0)
 		{
 			return;
 		}
-		Debug.Log("akt_icon: " + num);
-		switch (num)
+		Debug.Log("akt_icon: " + akt_icon);
+		switch (akt_icon)
 		{
 		case 0:
 			Init_Neu();
@@ -404,7 +402,7 @@ public class GUIScript : MonoBehaviour
 			break;
 		case 6:
 			menu_modus = 10;
-			((Component)this).gameObject.SendMessage("MSG_Open");
+			gameObject.SendMessage("MSG_Open");
 			break;
 		case 7:
 			Application.Quit();
@@ -415,16 +413,16 @@ public class GUIScript : MonoBehaviour
 	public virtual void Init_Neu()
 	{
 		bmpMenu = (Texture2D)Resources.Load("gfx/hg_neu");
-		int width = default(int);
+		int width = 0;
 		if (orient == 0)
 		{
-			width = (int)((float)Screen.width - 40f - ad_height);
+			width = (int)(Screen.width - 40f - ad_height);
 		}
 		if (orient == 1)
 		{
-			width = (int)((float)Screen.height - 40f - ad_height);
+			width = (int)(Screen.height - 40f - ad_height);
 		}
-		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
+		rectMenu = new Rect((Screen.width - width) / 2, 0f, width, width);
 		scf = width / 1024f;
 		bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
 		bmpSterne = (Texture2D)Resources.Load("gfx/stern_" + akt_level);
@@ -442,22 +440,22 @@ public class GUIScript : MonoBehaviour
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		GUI.skin.label.font = fntGame;
 		GUI.skin.label.fontSize = (int)(40f * scf);
-		string text = utils.LANG("lang_" + pthema[akt_thema]) + " " + akt_motiv + " / " + thema_anzahl[akt_thema];
-		GUI.Label(new Rect(x + 244f * scf, y + 20f * scf, 504f * scf, 80f * scf), text);
+		string motiv_text = utils.LANG("lang_" + pthema[akt_thema]) + " " + akt_motiv + " / " + thema_anzahl[akt_thema];
+		GUI.Label(new Rect(x + 244f * scf, y + 20f * scf, 504f * scf, 80f * scf), motiv_text);
 		GUI.DrawTexture(new Rect(x + 244f * scf, y + 111f * scf, 504f * scf, 378f * scf), bmpMotiv);
-		string text2 = presx[akt_res] + " x " + presy[akt_res];
-		GUI.Label(new Rect(x + 265f * scf, y + 520f * scf, 490f * scf, 80f * scf), text2);
-		string text3 = null;
+		string res_text = presx[akt_res] + " x " + presy[akt_res];
+		GUI.Label(new Rect(x + 265f * scf, y + 520f * scf, 490f * scf, 80f * scf), res_text);
+		string modus_text = null;
 		if (neu_modus == 1)
 		{
-			text3 = utils.LANG("lang_relax_game");
+			modus_text = utils.LANG("lang_relax_game");
 		}
 		if (neu_modus == 2)
 		{
-			text3 = utils.LANG("lang_highscore_game");
+			modus_text = utils.LANG("lang_highscore_game");
 		}
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.Label(new Rect(x + 279f * scf, y + 640f * scf, 440f * scf, 122f * scf), text3);
+		GUI.Label(new Rect(x + 279f * scf, y + 640f * scf, 440f * scf, 122f * scf), modus_text);
 	}
 
 	public virtual void Event_Neu()
@@ -466,14 +464,14 @@ public class GUIScript : MonoBehaviour
 		float y = rectMenu.y;
 		if (utils.MausRect(new Rect(x + 45f * scf, y + 28f * scf, 124f * scf, 124f * scf)))
 		{
-			int length = pthema.Length - 1;
+			int max_thema = pthema.Length - 1;
 			if (akt_thema > 0)
 			{
 				akt_thema--;
 			}
 			else
 			{
-				akt_thema = length;
+				akt_thema = max_thema;
 			}
 			akt_motiv = 1;
 			bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
@@ -481,8 +479,8 @@ public class GUIScript : MonoBehaviour
 		}
 		if (utils.MausRect(new Rect(x + 841f * scf, y + 28f * scf, 124f * scf, 124f * scf)))
 		{
-			int length2 = pthema.Length - 1;
-			if (akt_thema < length2)
+			int max_thema = pthema.Length - 1;
+			if (akt_thema < max_thema)
 			{
 				akt_thema++;
 			}
@@ -496,22 +494,22 @@ public class GUIScript : MonoBehaviour
 		}
 		if (utils.MausRect(new Rect(x + 45f * scf, y + 227f * scf, 124f * scf, 124f * scf)))
 		{
-			int num = thema_anzahl[akt_thema];
+			int max_motiv = thema_anzahl[akt_thema];
 			if (akt_motiv > 1)
 			{
 				akt_motiv--;
 			}
 			else
 			{
-				akt_motiv = num;
+				akt_motiv = max_motiv;
 			}
 			bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
 			Resources.UnloadUnusedAssets();
 		}
 		if (utils.MausRect(new Rect(x + 841f * scf, y + 227f * scf, 124f * scf, 124f * scf)))
 		{
-			int num2 = thema_anzahl[akt_thema];
-			if (akt_motiv < num2)
+			int max_motiv = thema_anzahl[akt_thema];
+			if (akt_motiv < max_motiv)
 			{
 				akt_motiv++;
 			}
@@ -522,10 +520,8 @@ public class GUIScript : MonoBehaviour
 			bmpMotiv = (Texture2D)Resources.Load("motiv/" + pthema[akt_thema] + "/" + akt_motiv);
 			Resources.UnloadUnusedAssets();
 		}
-		int length3;
 		if (utils.MausRect(new Rect(x + 45f * scf, y + 498f * scf, 124f * scf, 124f * scf)))
 		{
-			length3 = presx.Length - 1;
 			if (akt_res > 0)
 			{
 				akt_res--;
@@ -533,8 +529,8 @@ public class GUIScript : MonoBehaviour
 		}
 		if (utils.MausRect(new Rect(x + 841f * scf, y + 498f * scf, 124f * scf, 124f * scf)))
 		{
-			length3 = presx.Length - 1;
-			if (akt_res < length3)
+			int max_res = presx.Length - 1;
+			if (akt_res < max_res)
 			{
 				akt_res++;
 			}
@@ -575,7 +571,7 @@ public class GUIScript : MonoBehaviour
 	{
 		menu_modus = 0;
 		akt_modus = neu_modus;
-		((Component)this).gameObject.SendMessage("MSG_Show_Interstitial");
+		gameObject.SendMessage("MSG_Show_Interstitial");
 		yield return null;
 		game_script.Init_Puzzle(pthema[akt_thema] + "/" + akt_motiv, presx[akt_res], presy[akt_res]);
 		utils.Klang("neu");
@@ -585,16 +581,16 @@ public class GUIScript : MonoBehaviour
 	public virtual void Init_Option()
 	{
 		bmpMenu = (Texture2D)Resources.Load("gfx/hg_option");
-		int width = default(int);
+		int width = 0;
 		if (orient == 0)
 		{
-			width = (int)((float)Screen.width - 40f - ad_height);
+			width = (int)(Screen.width - 40f - ad_height);
 		}
 		if (orient == 1)
 		{
-			width = (int)((float)Screen.height - 40f - ad_height);
+			width = (int)(Screen.height - 40f - ad_height);
 		}
-		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
+		rectMenu = new Rect((Screen.width - width) / 2, 0f, width, width);
 		scf = width / 1024f;
 		menu_modus = 3;
 	}
@@ -650,16 +646,16 @@ public class GUIScript : MonoBehaviour
 	public virtual void Init_SaveLoad()
 	{
 		bmpMenu = (Texture2D)Resources.Load("gfx/hg_save");
-		int width = default(int);
+		int width = 0;
 		if (orient == 0)
 		{
-			width = (int)((float)Screen.width - 40f - ad_height);
+			width = (int)(Screen.width - 40f - ad_height);
 		}
 		if (orient == 1)
 		{
-			width = (int)((float)Screen.height - 40f - ad_height);
+			width = (int)(Screen.height - 40f - ad_height);
 		}
-		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
+		rectMenu = new Rect((Screen.width - width) / 2, 0f, width, width);
 		scf = width / 1024f;
 		Get_Dateien();
 		menu_modus = 4;
@@ -722,16 +718,16 @@ public class GUIScript : MonoBehaviour
 	public virtual void Init_Hilfe()
 	{
 		bmpMenu = (Texture2D)Resources.Load("gfx/hg_hilfe");
-		int width = default(int);
+		int width = 0;
 		if (orient == 0)
 		{
-			width = (int)((float)Screen.width - 40f - ad_height);
+			width = (int)(Screen.width - 40f - ad_height);
 		}
 		if (orient == 1)
 		{
-			width = (int)((float)Screen.height - 40f - ad_height);
+			width = (int)(Screen.height - 40f - ad_height);
 		}
-		rectMenu = new Rect((float)((Screen.width - width) / 2), 0f, width, width);
+		rectMenu = new Rect((Screen.width - width) / 2, 0f, width, width);
 		scf = width / 1024f;
 		menu_modus = 5;
 	}
