@@ -35,7 +35,6 @@ namespace UnityEngine
   {
     internal bool started;
     public void StartCoroutine(IEnumerator routine) => Player.Step(this, routine);
-    public void StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
   }
 
   public sealed class GameObject : Object

@@ -563,7 +563,7 @@ public class GUIScript : MonoBehaviour
 		}
 		if (utils.MausRect(new Rect(x + 780f * scf, y + 785f * scf, 190f * scf, 190f * scf)))
 		{
-			StartCoroutine_Auto(Start_Puzzle());
+			StartCoroutine(Start_Puzzle());
 		}
 	}
 
@@ -698,7 +698,7 @@ public class GUIScript : MonoBehaviour
 			if (utils.MausRect(new Rect(x + 736f * scf, y + (137 + (i - 1) * 163) * scf, 238f * scf, 105f * scf)))
 			{
 				Debug.Log("Load Slot: " + i);
-				StartCoroutine_Auto(game_script.Load_Puzzle(i));
+				StartCoroutine(game_script.Load_Puzzle(i));
 			}
 		}
 		if (utils.MausRect(new Rect(x + 780f * scf, y + 785f * scf, 190f * scf, 190f * scf)))
