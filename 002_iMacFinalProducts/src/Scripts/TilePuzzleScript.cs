@@ -90,7 +90,7 @@ public class TilePuzzleScript : MonoBehaviour {
 		PlayerPrefs.SetString("save_name_" + slot, datum);
 	}
 	
-	public System.Collections.IEnumerator Load_Puzzle(int slot) {
+	public IEnumerator Load_Puzzle(int slot) {
 
 		Debug.Log("*** Load_Puzzle()");
 		var tname = PlayerPrefs.GetString("save_thema_" + slot);
@@ -101,7 +101,7 @@ public class TilePuzzleScript : MonoBehaviour {
 		var puzzle_bild = tname + "/" + mname;
 		Init_Puzzle(puzzle_bild, teile_x, teile_y);
 		yield return null;
-		var garray = gstring.Split(","[0]);
+		var garray = gstring.Split(',');
 		gemischt = new int[teile_x * teile_y];
 		for (var pos = 0; pos < gemischt.Length; pos++) gemischt[pos] = Int32.Parse(garray[pos]);
 		gesamt_punkte = PlayerPrefs.GetInt("save_punkte_" + slot);
@@ -237,8 +237,6 @@ public class TilePuzzleScript : MonoBehaviour {
 		Resources.UnloadUnusedAssets();
 	}
 	
-	public void Main() {
-	}
 	
 	
 

@@ -115,10 +115,10 @@ public class hiscore : MonoBehaviour {
         if (gui_script.orient==0) winSize = (int) (Screen.width-40-gui_script.ad_height);
         if (gui_script.orient==1) winSize = (int) (Screen.height-40-gui_script.ad_height);
                 
-        scf = (float) winSize/1024f;
+        scf = winSize/1024f;
         Debug.Log("scf: "+scf);
 
-        rectHSWin = new Rect( (int)  (Screen.width-winSize)/2  , 0, winSize, winSize);
+        rectHSWin = new Rect( (Screen.width-winSize)/2  , 0, winSize, winSize);
 
         float wx = rectHSWin.x;
         float wy = rectHSWin.y;
@@ -194,10 +194,10 @@ public class hiscore : MonoBehaviour {
         if (gui_script.orient==0) winSize = (int) (Screen.width-40-gui_script.ad_height);
         if (gui_script.orient==1) winSize = (int) (Screen.height-40-gui_script.ad_height);
                 
-        scf = (float) winSize/1024f;
+        scf = winSize/1024f;
         Debug.Log("scf: "+scf);
 
-        rectHSWin = new Rect( (int)  (Screen.width-winSize)/2  , 0, winSize, winSize);
+        rectHSWin = new Rect( (Screen.width-winSize)/2  , 0, winSize, winSize);
 
         bmpHG = (Texture2D) (Resources.Load("gfx/hg_hs"));
         bmpDunkel = (Texture2D) (Resources.Load("gfx/abdunkeln"));

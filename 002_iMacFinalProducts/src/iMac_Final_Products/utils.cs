@@ -26,8 +26,7 @@ public class utils : MonoBehaviour {
     public static String LANG (String was) {
         for (int x=1; x<=lang_anzahl; x++)
             if (lang_variable[x]==was) {
-                String ergebnis = lang_uebersetzung[x];
-                return ergebnis;
+                return lang_uebersetzung[x];
             }
         return String.Empty; // sonst Warnung
     }
@@ -40,12 +39,11 @@ public class utils : MonoBehaviour {
 		String s = "_lang/lang_"+cur_lang;
 
 		TextAsset txt = (TextAsset) Resources.Load(s);
-		String s2 = txt.text;
-		String[] aLines = s2.Split("\n"[0]);
+		String[] aLines = txt.text.Split('\n');
 
 		for (int l=0; l<aLines.Length; l++){
 			if (aLines[l].Length>3) {
-				String[] sep = aLines[l].Split(";"[0]);
+				String[] sep = aLines[l].Split(';');
 				lang_anzahl++;
 				lang_variable[lang_anzahl] = sep[0];
 				lang_uebersetzung[lang_anzahl] = sep[1];

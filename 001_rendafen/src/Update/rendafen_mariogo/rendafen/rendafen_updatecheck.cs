@@ -213,13 +213,13 @@ string Get_Data(string was)
 {
   string s = string.Empty;
 
-  string[] sa = data_return.Split("&"[0]);
+  string[] sa = data_return.Split('&');
 
   for (int i = 0; i < sa.Length; i++)
   {
     if (sa[i].IndexOf(was) >= 0)
     {
-      string[] sa2 = sa[i].Split("="[0]);
+      string[] sa2 = sa[i].Split('=');
       return sa2[1];
     }
   }
