@@ -186,12 +186,12 @@ public static void Open_URL(string was)
   _webView.OnReceivedMessage += OnReceivedMessage;
 
 
-  int imetahe = (int) rectMenu.height;
+  int menuh = (int) rectMenu.height;
 
 
 
   _webView.SetUseWideViewPort(true);
-  _webView.insets = new UniWebViewEdgeInsets(imetahe,  0 , 0,0);
+  _webView.insets = new UniWebViewEdgeInsets(menuh,  0 , 0,0);
 
     _webView.ShowToolBar(false);
     _webView.SetTransparentBackground(false);
