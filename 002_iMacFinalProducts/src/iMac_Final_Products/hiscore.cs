@@ -225,7 +225,6 @@ public class hiscore : MonoBehaviour {
         // HS vorbereiten
 		GUI.skin.label.font = gui_script.fntGame;
         GUI.skin.label.fontSize = (int) (50*scf);
-        float br = rectHSWin.width; 
 
         GUI.skin.label.alignment = TextAnchor.UpperCenter;
         GUI.skin.label.normal.textColor = Color.black;
